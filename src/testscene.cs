@@ -32,7 +32,7 @@ public class testscene : MonoBehaviour {
 
         if (GUI.Button(new Rect(50, 250, 100, 100), "Leatbold Ad"))
         {            
-                
+            AdsTest.ShowLeadboltIntertestial();
 
         }
     }
