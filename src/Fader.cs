@@ -54,7 +54,11 @@ public class Fader : MonoBehaviour
 
     public Fader LoadLevel(int level)
     {
-        IAction action = new LoadLevelAction(level);
+        return Then(new LoadLevelAction(level));
+    }
+
+    Fader Then(IAction action)
+    {
         steps.Enqueue(() => { action.Execute(); return action.Completed; });
         return this;
     }

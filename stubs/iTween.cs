@@ -19,8 +19,8 @@ public class iTween
     {
         Transform t = target.transform;
         bool local = args["islocal"] is true;
-        Vector3 to = local ? t.localPosition : t.position;
+        Vector3 from = local ? t.localPosition : t.position, to = from;
         for (int i = 0; i < 3; i++) if (args["xyz"[i].ToString()] is object value) to[i] = Convert.ToSingle(value);
-        LTDescr.Begin(target, local ? t.localPosition : t.position, v => { if (local) t.localPosition = v; else t.position = v; }, to, 1f);
+        LTDescr.Begin(target, from, v => { if (local) t.localPosition = v; else t.position = v; }, to, 1f);
     }
 }
