@@ -338,7 +338,7 @@ public class GameController : MonoBehaviour
             // won, so replaying an earlier level unlocks nothing.
             if (PlayerPrefs.GetInt("levels", 1) <= levelnumber + 1)
             {
-                PlayerPrefs.SetInt("levels", PlayerPrefs.GetInt("levels") + 1);
+                PlayerPrefs.SetInt("levels", PlayerPrefs.GetInt("levels", 1) + 1);
             }
 
             // Next is shown only for level indices 0 to 3, so five levels can be reached through

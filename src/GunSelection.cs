@@ -95,6 +95,7 @@ public class GunSelection : MonoBehaviour {
 	else
 	{
 		IscurrentGunLocked=true;
+        Locked.SetActive(true);
         buyButton.GetComponent<Button>().interactable = true;
 	}
 	
@@ -113,6 +114,8 @@ public class GunSelection : MonoBehaviour {
             Specs[Currentindex].SetActive(false);
 
             Currentindex++;
+
+            Specs[Currentindex].SetActive(true);
 
             CarPrice.text = ": " + gunPoints[Currentindex].ToString();
 
@@ -137,6 +140,8 @@ public class GunSelection : MonoBehaviour {
             Specs[Currentindex].SetActive(false);
 
             Currentindex--;
+
+            Specs[Currentindex].SetActive(true);
         
             CarPrice.text = ": " + gunPoints[Currentindex].ToString();
 

@@ -43,8 +43,12 @@ public class GameTests
         Assert.Equal(": 20000", Get<Text>("CarPrice").text);
         Assert.Equal("Bus2", PlayerPrefs.GetString("Carname"));
         Assert.Equal(20, Camera.main.transform.position.x, 1);
+        Assert.Null(Find("Specs1"));
+        Assert.NotNull(Find("Specs2"));
+        Assert.NotNull(Find("Locked"));
         Send("Shop", "LeftButtonClick");
         Assert.Equal(": 0", Get<Text>("CarPrice").text);
+        Assert.NotNull(Find("Specs1"));
         Assert.Equal("Bus1", PlayerPrefs.GetString("Carname"));
     }
 
@@ -247,6 +251,9 @@ public class GameTests
     [Fact]
     public void CompletedLevelUnlocksOnlyWhenNewestAndNextStopsAtIndexFour()
     {
+        Start(2, ("Carname", "Bus1"));
+        Send("Main Camera", "GameOverMessage", 1);
+        Assert.Equal(2, PlayerPrefs.GetInt("levels"));
         Play(2, 3);
         Send("Main Camera", "GameOverMessage", 1);
         Assert.Equal(4, PlayerPrefs.GetInt("levels"));
