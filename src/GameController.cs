@@ -329,7 +329,7 @@ public class GameController : MonoBehaviour
         if (obj == null)
         {
             GameOverDialoge.SetActive(true);
-            TimeGameOver.GetComponent<Text>().text =((PlayerPrefs.GetInt("Seconds")).ToString())+" Sec";
+            TimeGameOver.GetComponent<Text>().text = PlayerPrefs.GetInt("Seconds").ToString() + " Sec";
             ScoreGameOver.GetComponent<Text>().text = ScoreCalculator().ToString();
             text.text = Random.Range(2, 30).ToString();
             GameOverImage.GetComponent<Image>().sprite = GameComplete;
@@ -355,7 +355,7 @@ public class GameController : MonoBehaviour
         else
         {
             GameOverDialoge.SetActive(true);
-            TimeGameOver.GetComponent<Text>().text = ((PlayerPrefs.GetInt("Seconds")).ToString()) + " Sec";
+            TimeGameOver.GetComponent<Text>().text = PlayerPrefs.GetInt("Seconds").ToString() + " Sec";
             ScoreGameOver.GetComponent<Text>().text = PlayerPrefs.GetInt("Score").ToString();
             text.text = Random.Range(2, 30).ToString();
             GameOverImage.GetComponent<Image>().sprite = GameOver;

@@ -39,15 +39,15 @@ public class GameManager : MonoBehaviour {
         compeltedobjectScale = completedObjective.transform.localScale;
         nextdobjectScale = NextObjective.transform.localScale;
 
-        GameObject.Find(selectedcarName).GetComponent<parking>().setinfo += new System.Action<int, int>(CreateHelp);
-        GameObject.Find("Main Camera").GetComponent<GameController>().disableguiEvent +=new GameController.DisableGuiEvent( DisableObjectives);
+        GameObject.Find(selectedcarName).GetComponent<parking>().setinfo += CreateHelp;
+        GameObject.Find("Main Camera").GetComponent<GameController>().disableguiEvent += DisableObjectives;
 	}
 
     public void Sethelp()
     {
         // Sprites are loaded from a folder numbered from 1, so level index 0 reads "2D
         // pngs/Objectives/1".
-        objectives = Resources.LoadAll<Sprite>("2D pngs/Objectives/" + ((GameController.levelnumber) + 1));
+        objectives = Resources.LoadAll<Sprite>("2D pngs/Objectives/" + (GameController.levelnumber + 1));
 
         Objectives = new Dictionary<string, Sprite[]>();
 
@@ -109,7 +109,7 @@ public class GameManager : MonoBehaviour {
 
         if (Moveup == false)
         {
-            int Uptween = LeanTween.scale(panel, new Vector3(0.8f, 0.8f, 0f), 0.5f).setEase(LeanTweenType.punch).setOnComplete(MoveUp).id;
+            LeanTween.scale(panel, new Vector3(0.8f, 0.8f, 0f), 0.5f).setEase(LeanTweenType.punch).setOnComplete(MoveUp);
         }
 
         else

@@ -35,7 +35,7 @@ public class parking : MonoBehaviour
         startFading = false;
         // Each call adds one more handler. The game controller's GUI-disable event then clears the
         // repair overlay.
-        GameObject.Find("Main Camera").GetComponent<GameController>().disableguiEvent += new GameController.DisableGuiEvent(DisableRepairing);
+        GameObject.Find("Main Camera").GetComponent<GameController>().disableguiEvent += DisableRepairing;
     }
 
     void Update()
@@ -217,7 +217,7 @@ public class parking : MonoBehaviour
 
     void ScreenFaderIn()
     {
-        Repairing.gameObject.SetActive(true);
+        Repairing.SetActive(true);
         Color imageColor = Repairing.GetComponent<Image>().color;
         // This is an exponential approach. At 60 fps each frame covers about 7/60 ≈ 0.117 of the
         // remaining gap.

@@ -8,8 +8,6 @@ public enum LeanTweenType { linear, punch, easeSpring }
 /// <summary>One running tween, a component of the object it moves.</summary>
 public class LTDescr : MonoBehaviour
 {
-    static int ids;
-    public int id = ++ids;
     Action<Vector3> set;
     Vector3 from, to;
     float time, passed;

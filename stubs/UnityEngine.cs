@@ -119,7 +119,6 @@ namespace UnityEngine
         }
 
         internal override bool Destroyed => destroyed;
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
