@@ -15,14 +15,14 @@ public class GameManager : MonoBehaviour {
     public GameObject completedObjective;
     public GameObject NextObjective;
 
-    private int  leveNumber;
+    private int  levelNumber;
     private Sprite[] objectives;
 
     private Vector3 completeobjectposition;
-    private Vector3 compeltedobjectScale;
+    private Vector3 completeobjectScale;
 
     private Vector3 nextobjectposition;
-    private Vector3 nextdobjectScale;
+    private Vector3 nextobjectScale;
 
     public AudioClip Click;
 
@@ -36,8 +36,8 @@ public class GameManager : MonoBehaviour {
         completeobjectposition = completedObjective.GetComponent<RectTransform>().position;
         nextobjectposition = NextObjective.GetComponent<RectTransform>().position;
 
-        compeltedobjectScale = completedObjective.transform.localScale;
-        nextdobjectScale = NextObjective.transform.localScale;
+        completeobjectScale = completedObjective.transform.localScale;
+        nextobjectScale = NextObjective.transform.localScale;
 
         GameObject.Find(selectedcarName).GetComponent<parking>().setinfo += CreateHelp;
         GameObject.Find("Main Camera").GetComponent<GameController>().disableguiEvent += DisableObjectives;
@@ -51,16 +51,16 @@ public class GameManager : MonoBehaviour {
 
         Objectives = new Dictionary<string, Sprite[]>();
 
-        // leveNumber is never assigned, so the key is always "Level0", and CreateHelp reads the
+        // levelNumber is never assigned, so the key is always "Level0", and CreateHelp reads the
         // same key.
-        Objectives.Add("Level" + leveNumber, objectives);
+        Objectives.Add("Level" + levelNumber, objectives);
     }
 
     private void CreateHelp(int completed,int next)
     {
         // completed and next index into the level's sprite array and must be smaller than its
         // length.
-        Sprite[] temp = Objectives["Level" + leveNumber];
+        Sprite[] temp = Objectives["Level" + levelNumber];
 
         completedObjective.GetComponent<Image>().sprite = temp[completed];
         NextObjective.GetComponent<Image>().sprite = temp[next];
@@ -81,8 +81,8 @@ public class GameManager : MonoBehaviour {
         completedObjective.GetComponent<RectTransform>().position = completeobjectposition;
         NextObjective.GetComponent<RectTransform>().position = nextobjectposition;
 
-        completedObjective.transform.localScale = compeltedobjectScale;
-        NextObjective.transform.localScale = nextdobjectScale;
+        completedObjective.transform.localScale = completeobjectScale;
+        NextObjective.transform.localScale = nextobjectScale;
 
         if (hasobjective)
         {

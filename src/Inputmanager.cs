@@ -21,7 +21,7 @@ public class Inputmanager : MonoBehaviour {
     public Image forwardrenderer;
     public Image reverserenderer;
 
-    bool Flag;
+    bool isReverse;
 
 	// Use this for initialization
 	void Start () {
@@ -46,12 +46,12 @@ public class Inputmanager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Flag, set by the forward and reverse buttons, decides the sign of the throttle: false drives
+    /// isReverse, set by the forward and reverse buttons, decides the sign of the throttle: false drives
     /// forward and true reverses.
     /// </summary>
     public void RacePressed()
     {
-        if (!Flag)
+        if (!isReverse)
         {
             car.motorInput = 1f;
         }
@@ -73,7 +73,7 @@ public class Inputmanager : MonoBehaviour {
         forwardrenderer.sprite = sprites[0];
         reverserenderer.sprite = sprites[2];
         transform.GetComponent<CarControllerV2>().SetFrontSound();
-        Flag = false;
+        isReverse = false;
     }
 
     public void ReversePressed()
@@ -81,7 +81,7 @@ public class Inputmanager : MonoBehaviour {
         forwardrenderer.sprite = sprites[1];
         reverserenderer.sprite = sprites[3];
         transform.GetComponent<CarControllerV2>().SetReverseSound();
-        Flag = true;
+        isReverse = true;
     }
 
     public void HandBrakePressed()
